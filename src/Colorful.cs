@@ -154,6 +154,18 @@ public class CC_Posterize : CC_Base {
 	}
 }
 
+[ExecuteInEditMode]
+[AddComponentMenu("Colorful/Radial Blur")]
+public class CC_RadialBlur : CC_Base {
+
+	public float amount = 0.1f;
+
+	private void OnRenderImage (RenderTexture source, RenderTexture destination) {
+		material.SetFloat("_amount", amount);
+		Graphics.Blit (source, destination, material);
+	}
+}
+
 [AddComponentMenu("Colorful/RGB Split")]
 [ExecuteInEditMode]
 public class CC_RGBSplit : CC_Base {

@@ -41,7 +41,7 @@ public class EvilBall : MonoBehaviour
 				}
 				speed-=0.0055f; //Acceleration Update for the Ball
 				tr.Rotate(15*speed*Time.deltaTime, 0, 0);//Rolling animation update
-				tr.Translate(0, 0, speed*Time.deltaTime); //Translation update
+				tr.Translate(0, 0, speed*Time.deltaTime, Space.World); //Translation update
 				player.Play(); //player camera animation "Playable" 
 			}
 			else //rolling ending action 
