@@ -255,7 +255,7 @@ public static class Levels
 		bedScript.R = Make("BedR", -5, 1.1f, -8.8f).transform;
 
 		Box(Make("SafeDoor", -5, 1, 10, null, 16), 0.2f, 2, 1.2f);
-		GameObject hangedMan = Make("HangedMan", 0, 1.6f, -10, null, 14);
+		GameObject hangedMan = Make("HangedMan", 4, 1.6f, -13.5f, null, 14);
 		Box(hangedMan, 0.6f, 1.8f, 0.6f);
 		hangedMan.AddComponent<HangedHang>().player = player.transform;
 	}

@@ -36,6 +36,8 @@ static class Play
 	public static GameObject Find (string name) => GameObject.Find(name);
 	public static Transform Player => Find("Player").transform;
 
+	public static void Near (Vector3 expected, Vector3 actual) => Xunit.Assert.True(Vector3.Distance(expected, actual) < 0.01f, actual + " is not " + expected);
+
 	// Turns the player by a multiple of 90 degrees, then walks along its own axes for the given seconds.
 	public static string Walk (int quarterTurns, float forward, float right)
 	{

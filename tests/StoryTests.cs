@@ -172,7 +172,10 @@ public class StoryTests
 		Application.LoadLevel(2);
 		Assert.Contains("text: You died.", Play.Run("wait 1.5"));
 		Assert.Contains("animation: Door_Open", Play.Run("click 1; wait 1"));
-		Assert.DoesNotContain("level 0", Play.Run("wait 3.5"));
+		string said = Play.Run("wait 3.5");
+		Assert.DoesNotContain("level 0", said);
+		Assert.DoesNotContain("no receiver", said);
+		Assert.InRange(Camera.main.GetComponent<CameraFade>().overlay.color.a, 0.7f, 0.95f);
 		Assert.Contains("level 0 loaded: Main", Play.Run("wait 1.5"));
 	}
 }
