@@ -23,13 +23,15 @@ static class Play
 		Commands.Start();
 	}
 
-	// Runs commands separated by ';' and returns what they printed.
+	// Runs commands separated by ';' and returns what they printed, which holds no script's exception.
 	public static string Run (string commands)
 	{
 		int from = output.GetStringBuilder().Length;
 		foreach (string command in commands.Split(';'))
 			Commands.Run(command.Trim());
-		return output.ToString().Substring(from);
+		string said = output.ToString().Substring(from);
+		Xunit.Assert.DoesNotContain("Exception", said);
+		return said;
 	}
 
 	public static string Output => output.ToString();

@@ -55,25 +55,18 @@ public class StoryTests
 		Assert.Equal(new Vector3(-3, 1.1f, 5), Play.Player.position);
 		Assert.True(GlobalVariables.playerControl && GlobalVariables.canBlink);
 		Assert.Equal(new Vector3(0, 1.14f, 0), Play.Find("ClickToEnter").transform.localPosition);
-		Assert.Contains("text: Bring me 10 more memories.", Play.Run("click 1; wait 1"));
 	}
 
 	[Fact]
-	public void TalkingLaterAsksForTheMemoriesLeft ()
-	{
-		Play.Start(true);
-		GlobalVariables.treasureLeft = 7;
-		Assert.Contains("text: Bring me 7 more memories.", Play.Run("click 1; wait 1"));
-	}
-
-	[Fact]
-	public void TakingAMemoryShowsItsLineAndLowersTheCount ()
+	public void TakingAMemoryShowsItsLineAndTheGoatAsksForTheRest ()
 	{
 		Play.Start(true);
 		Play.Walk(1, 7.3f, -3);
 		Assert.Contains("text: The doll I've had since my birth...", Play.Run("click 1; wait 1"));
 		Assert.Equal(9, GlobalVariables.treasureLeft);
 		Assert.False(Play.Find("Memory3"));
+		Play.Walk(-1, -3, -7.3f);
+		Assert.Contains("text: Bring me 9 more memories.", Play.Run("click 1; wait 1"));
 	}
 
 	[Theory]

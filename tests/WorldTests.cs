@@ -165,6 +165,7 @@ public class WorldTests
 		string said = Play.Run("wait 24");
 		Assert.Contains("animation: LookAround", said);
 		Assert.Contains("animation: Walk", said);
+		Assert.Contains("sound: door_open", said);
 		Assert.True(Play.Find("DoorBR").GetComponent<Door>().opened);
 		Play.Start(true);
 		said = Play.Run("press LeftShift; axis Horizontal 1; wait 1; axis Horizontal 0; axis Vertical -1; wait 8; axis Vertical 0; release LeftShift");
@@ -192,7 +193,10 @@ public class WorldTests
 		Play.Player.tag = tag;
 		Play.Run("wait 0.1");
 		Assert.Equal(seen, Play.Find("Goatman").GetComponent<EvilHang>().alert);
-		Assert.Equal(seen, Play.Find("RightEye").GetComponent<LookAtPlayer>().enabled);
+		Transform eye = Play.Find("RightEye").transform;
+		Assert.Equal(seen, eye.GetComponent<LookAtPlayer>().enabled);
+		Play.Run("wait 0.5");
+		Assert.Equal(seen, Vector3.Angle(eye.forward, Play.Player.position - eye.position) < 1);
 	}
 
 	[Theory]

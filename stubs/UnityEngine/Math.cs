@@ -21,7 +21,6 @@ namespace UnityEngine
 		public static Vector3 operator + (Vector3 a, Vector3 b) => From(a.n + b.n);
 		public static Vector3 operator - (Vector3 a, Vector3 b) => From(a.n - b.n);
 		public static Vector3 operator * (Vector3 a, float d) => From(a.n * d);
-		public static Vector3 operator * (float d, Vector3 a) => From(a.n * d);
 		public static bool operator == (Vector3 a, Vector3 b) => Distance(a, b) < 1e-5f;
 		public static bool operator != (Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals (object o) => o is Vector3 v && this == v;
