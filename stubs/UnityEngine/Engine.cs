@@ -36,7 +36,7 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			foreach (MonoBehaviour b in Live().Where(b => !b.started).ToList())
-				if (Running(b) && !b.started)
+				if (Running(b))
 				{
 					b.started = true;
 					Call(b, "Start");
