@@ -79,7 +79,13 @@ namespace UnityEngine
 			building = true;
 			levels[index].build();
 			building = false;
-			foreach (Component c in components.Where(c => c.gameObject.activeInHierarchy).ToList())
+			AwakenActive();
+		}
+
+		// Awake for each component of an active object that has not had it, in the order they were created.
+		internal static void AwakenActive ()
+		{
+			foreach (Component c in components.Where(c => !c.awake && c.gameObject.activeInHierarchy).ToList())
 				Awaken(c);
 		}
 

@@ -61,9 +61,8 @@ namespace UnityEngine
 		public void SetActive (bool value)
 		{
 			activeSelf = value;
-			if (value && activeInHierarchy)
-				foreach (Component c in Engine.components.Where(c => !c.awake && c.gameObject.activeInHierarchy).ToList())
-					Engine.Awaken(c);
+			if (value && !Engine.building)
+				Engine.AwakenActive();
 		}
 
 		public static GameObject Find (string name) => Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
