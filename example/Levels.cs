@@ -7,7 +7,7 @@ using UnityEngine;
 
 public static class Levels
 {
-	public const int PlayerLayer = 17;
+	const int PlayerLayer = 17;
 
 	static GameObject player, camera, bar;
 	static FPSController fps;
