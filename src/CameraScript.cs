@@ -49,9 +49,9 @@ public class CameraScript : MonoBehaviour
 				for(int i=0;i<GlobalVariables.MouseQueueLength;i++){
 					currYMouseDelta+=mouseDeltaYQueue[i];
 				}
+				currYMouseDelta= currYMouseDelta/GlobalVariables.MouseQueueLength;
 			}
-			currYMouseDelta= currYMouseDelta/GlobalVariables.MouseQueueLength;
-			YRot -= currYMouseDelta*120*Time.deltaTime;
+			YRot -= currYMouseDelta*2;
 			// Pitch in degrees, limited to 85 up and 70 down.
 			YRot = Mathf.Clamp (YRot, -85, 70);
 			tr.eulerAngles = new Vector3(YRot, tr.eulerAngles.y, 0);	

@@ -83,9 +83,10 @@ public class EvilHang : MonoBehaviour
 					if (getNextWP)
 					{
 						rollDice = Random.value;
+						int fromRoom = targetRoom;
 						if (targetRoom == 1)
 						{
-							if (rollDice < 0.3333333f && lastRoom != 22)
+							if (rollDice < 0.3333333f && lastRoom != 2)
 							{
 								lastRoom = targetRoom;
 								targetRoom = 2;
@@ -644,7 +645,7 @@ public class EvilHang : MonoBehaviour
 							}
 						}
 						
-						if (lastRoom != targetRoom)
+						if (targetRoom != fromRoom)
 						{
 							animation.CrossFade("Walk");
 							audio.Play ();
@@ -653,7 +654,7 @@ public class EvilHang : MonoBehaviour
 					}
 					else
 					{
-						if (Vector3.Distance(tr.position, trTarget.position) > 0.01f)
+						if (Vector3.Distance(tr.position, trTarget.position) > speed*Time.deltaTime)
 						{
 							lookAtTarget.LookAt(trTarget.position);
 							tr.rotation = Quaternion.RotateTowards (tr.rotation, lookAtTarget.rotation, 2.5f);

@@ -58,11 +58,11 @@ public class FPSController : MonoBehaviour
 				{      
 					MouseDeltaX += mouseDeltaXQueue[i];
 				}
+				MouseDeltaX /= GlobalVariables.MouseQueueLength;
 			}
 			
-			MouseDeltaX /= GlobalVariables.MouseQueueLength;
 			
-			XRot += MouseDeltaX * 120 * Time.deltaTime;
+			XRot += MouseDeltaX * 2;
 			
 			tr.eulerAngles = new Vector3 (tr.eulerAngles.x, XRot, 0);
 			if (Input.anyKeyDown && Screen.lockCursor == false)
@@ -106,14 +106,14 @@ public class FPSController : MonoBehaviour
 
 			}
 			
-			if(Input.GetKey(KeyCode.LeftShift))
+			if(Input.GetKey(KeyCode.LeftShift) && !crouching)
 			{
 				if(moveSpeed < 3)
 				{
 					moveSpeed += 0.03f;
 				}
 			}
-			else if (Input.GetKeyUp(KeyCode.LeftShift))
+			else if (Input.GetKeyUp(KeyCode.LeftShift) && !crouching)
 			{
 				moveSpeed = 1;
 			}

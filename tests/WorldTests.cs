@@ -21,6 +21,9 @@ public class WorldTests
 		Assert.Equal(-85, Pitch, 3);
 		Play.Run("axis Mouse Y -1; wait 2; axis Mouse Y 0");
 		Assert.Equal(70, Pitch, 3);
+		GlobalVariables.MouseSmoothing = false;
+		Play.Run("axis Mouse Y 1; wait 0.25; axis Mouse Y 0");
+		Assert.Equal(40, Pitch, 3);
 		Assert.Contains("sound: run", Play.Run("press LeftShift; axis Vertical 1; wait 2"));
 		float x = Play.Player.position.x;
 		Assert.NotEqual(Vector3.zero, Camera.main.transform.localPosition);
@@ -29,6 +32,9 @@ public class WorldTests
 		Assert.Equal(Vector3.zero, Camera.main.transform.localPosition);
 		Play.Run("press LeftControl; release LeftControl; wait 1");
 		Assert.InRange(Play.Player.position.y, 0.34f, 0.4f);
+		x = Play.Player.position.x;
+		Play.Run("press LeftShift; axis Vertical 1; wait 1; release LeftShift; wait 1; axis Vertical 0");
+		Assert.InRange(Play.Player.position.x - x, 0.55f, 0.65f);
 		Play.Run("press LeftControl; release LeftControl; wait 1");
 		Assert.InRange(Play.Player.position.y, 1.1f, 1.16f);
 	}
