@@ -61,7 +61,6 @@ public class FPSController : MonoBehaviour
 				MouseDeltaX /= GlobalVariables.MouseQueueLength;
 			}
 			
-			
 			XRot += MouseDeltaX * 2;
 			
 			tr.eulerAngles = new Vector3 (tr.eulerAngles.x, XRot, 0);
