@@ -19,7 +19,7 @@ public class CameraScript : MonoBehaviour
 	public AudioClip run;
 	public AudioClip die;
 	public AudioClip Mpanic;
-	int Ppanic=99;
+	int panicStage=99;
 	private float timer=0;
 	float YRot=0;
 	Transform tr;
@@ -67,20 +67,20 @@ public class CameraScript : MonoBehaviour
 				motionBlur.blurAmount=0.8f;
 				motionBlur.enabled=false;
 				if(GlobalVariables.panic==1){
-					Ppanic=100;
+					panicStage=100;
 				}else if(GlobalVariables.panic==2){
-					Ppanic=200;
+					panicStage=200;
 				}else if(GlobalVariables.panic==3){
-					Ppanic=300;
+					panicStage=300;
 				}
 				GlobalVariables.panic=9;
 			}
-			if(Ppanic==100){
+			if(panicStage==100){
 				timer=Time.time+0.5f;
 				GlobalVariables.MouseQueueLength=8;
 				posterize.levels=15;
-				Ppanic=101;
-			}else if(Ppanic==101){
+				panicStage=101;
+			}else if(panicStage==101){
 				
 				// After a 0.5 s pause, levels climb from 15 to 70 one step per 0.05 s, about 2.75
 				// s, then the sequence ends.
@@ -91,10 +91,10 @@ public class CameraScript : MonoBehaviour
 					}else{
 						posterize.levels=255;
 						GlobalVariables.panic=99;
-						Ppanic=0;
+						panicStage=0;
 					}
 				}
-			}else if(Ppanic==200){
+			}else if(panicStage==200){
 				timer=Time.time+0.5f;
 				GlobalVariables.MouseQueueLength=15;
 				audio.clip = Mpanic;
@@ -102,8 +102,8 @@ public class CameraScript : MonoBehaviour
 				audio.Play ();
 				motionBlur.enabled=true;
 				animation.Play("CamHeartBeat");
-				Ppanic=201;
-			}else if(Ppanic==201){
+				panicStage=201;
+			}else if(panicStage==201){
 				if(!audio.isPlaying){
 					audio.clip = Mpanic;
 					audio.volume=0.4f;
@@ -121,7 +121,7 @@ public class CameraScript : MonoBehaviour
 						
 					}
 				}
-			}else if(Ppanic==300){
+			}else if(panicStage==300){
 				timer=Time.time+0.5f;
 				GlobalVariables.MouseQueueLength=15;
 				motionBlur.enabled=true;
@@ -129,8 +129,8 @@ public class CameraScript : MonoBehaviour
 				audio.clip = Mpanic;
 				audio.volume=0.4f;
 				audio.Play ();
-				Ppanic=301;
-			}else if(Ppanic==301){
+				panicStage=301;
+			}else if(panicStage==301){
 				if(!audio.isPlaying){
 					audio.clip = Mpanic;
 					audio.volume=0.4f;
@@ -142,10 +142,10 @@ public class CameraScript : MonoBehaviour
 						motionBlur.blurAmount+=0.003f;
 
 					}else{
-						Ppanic=302;
+						panicStage=302;
 					}
 				}
-			}else if(Ppanic==302){
+			}else if(panicStage==302){
 				if(!audio.isPlaying){
 					Application.LoadLevel(2);
 				}
