@@ -193,8 +193,8 @@ public class CC_Sharpen : CC_Base {
 
 	private void OnRenderImage (RenderTexture source, RenderTexture destination) {
 		// One-pixel step in texture coordinates, about 0.00052 on a 1920-pixel-wide screen.
-		material.SetFloat("_px",1f/ (float) Screen.width);
-		material.SetFloat("_py",1f/ (float) Screen.height);
+		material.SetFloat("_px",1f/Screen.width);
+		material.SetFloat("_py",1f/Screen.height);
 		material.SetFloat("_strength",strength);
 		material.SetFloat("_clamp",clamp);
 		Graphics.Blit (source, destination, material);

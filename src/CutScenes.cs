@@ -142,7 +142,7 @@ public class CutScenes : MonoBehaviour {
 				alphaOnOff = 1;
 				moveSpeed = 0.001f;
 				firstDoor.Play("Door_Slam");
-				firstDoor.transform.GetComponent<AudioSource>().audio.clip = close;
+				firstDoor.transform.GetComponent<AudioSource>().clip = close;
 				firstDoor.transform.GetComponent<AudioSource>().Play();
 				step = 6;
 			}

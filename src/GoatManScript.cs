@@ -14,7 +14,7 @@ public class GoatManScript : MonoBehaviour
 	
 	private void Update ()
 	{
-		lookAtPlayer.LookAt (playerObject.transform);
+		lookAtPlayer.LookAt (playerObject);
 		tr.rotation = Quaternion.RotateTowards (tr.rotation, lookAtPlayer.rotation, 0.5f);
 	}
 }

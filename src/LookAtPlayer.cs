@@ -14,7 +14,7 @@ public class LookAtPlayer : MonoBehaviour
 	
 	void Update () 
 	{
-		lookAt.LookAt(playerObject.transform);
+		lookAt.LookAt(playerObject);
 		
 		tr.rotation = Quaternion.RotateTowards(tr.rotation,lookAt.rotation,7.5f);
 		
